@@ -151,8 +151,8 @@ public class Main : MonoBehaviour
         gameResult["isLowQuality"] = QualityController.IsLowQualityMode.ToString();
         gameResult["killerLevel"] = _killerName;
         gameResult["scoreMultiplier"] = ScoreManager.instance.GetScoreMultiplier() + string.Empty;
-        // True once the player has died at least once in this run, meaning a continue was used.
-        gameResult["IsContinueUsed"] = (_dieCount > 0) + string.Empty;
+        // True once the player has died more than once in this run, meaning a continue was used.
+        gameResult["IsContinueUsed"] = (_dieCount > 1) + string.Empty;
 
         Flurry.Instance.LogEvent("GameResult", gameResult);
 

@@ -171,7 +171,7 @@ public class ObjectPool : Singleton<ObjectPool> {
         }
     }
 
-	void singletonInstanceCreated() {
+	void SingletonInstanceCreated() {
         cachedTransform.localPosition = Vector3.zero;
         cachedTransform.localRotation = Quaternion.identity;
         cachedTransform.localScale = Vector3.one;

@@ -1,0 +1,13 @@
+public enum GameEvent
+{
+    NewGame,
+    GameStart,
+    PlayerLose,
+    GameOver,
+    ScoreUpdated,
+    SpawnLevelRequest,
+    DestroyLevelRequest,
+    DifficultyUpdated,
+    ObstacleTriggeredByPlayer,
+    PowerUpCollected
+}

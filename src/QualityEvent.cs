@@ -1,0 +1,5 @@
+public enum QualityEvent
+{
+    LowQualityEnter,
+    FpsUpdate
+}

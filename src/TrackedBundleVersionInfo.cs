@@ -1,0 +1,9 @@
+public class TrackedBundleVersionInfo
+{
+    public readonly string version;
+
+    public TrackedBundleVersionInfo(string version)
+    {
+        this.version = version;
+    }
+}

@@ -1,0 +1,12 @@
+// Stand-in for the Soomla store's IStoreAssets: what a game sells.
+namespace Soomla.Store
+{
+    public interface IStoreAssets
+    {
+        int GetVersion();
+        VirtualCurrency[] GetCurrencies();
+        VirtualGood[] GetGoods();
+        VirtualCurrencyPack[] GetCurrencyPacks();
+        VirtualCategory[] GetCategories();
+    }
+}

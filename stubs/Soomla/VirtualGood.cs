@@ -1,0 +1,7 @@
+// Stand-in for the Soomla store's VirtualGood.
+namespace Soomla.Store
+{
+    public class VirtualGood : PurchasableVirtualItem
+    {
+    }
+}

@@ -1,0 +1,8 @@
+// Stand-in for the Unity engine: pixel formats.
+namespace UnityEngine
+{
+    public enum TextureFormat
+    {
+        RGB24
+    }
+}
