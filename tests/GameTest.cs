@@ -58,6 +58,17 @@ public abstract class GameTest : IDisposable
         Run("play", "wait 2.5");
     }
 
+    /// <summary>
+    /// Runs frames at 60 a second.
+    /// </summary>
+    protected static void Frames(float seconds)
+    {
+        for (int i = 0; i < System.Math.Round(seconds * 60); i++)
+        {
+            Engine.Frame(1f / 60);
+        }
+    }
+
     protected bool Shown(GameObject menu)
     {
         return menu.activeInHierarchy;

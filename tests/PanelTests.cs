@@ -11,14 +11,6 @@ public class PanelTests : GameTest
         get { return GuiManager.instance; }
     }
 
-    private static void Frames(float seconds)
-    {
-        for (int i = 0; i < System.Math.Round(seconds * 60); i++)
-        {
-            Engine.Frame(1f / 60);
-        }
-    }
-
     /// <summary>
     /// An inactive panel with one button.
     /// </summary>

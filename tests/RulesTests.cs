@@ -8,14 +8,6 @@ using Xunit;
 /// </summary>
 public class RulesTests : GameTest
 {
-    private static void Frames(float seconds)
-    {
-        for (int i = 0; i < System.Math.Round(seconds * 60); i++)
-        {
-            Engine.Frame(1f / 60);
-        }
-    }
-
     private class ReadyPanel : PreparedPanel
     {
         public override void StartPreparing()

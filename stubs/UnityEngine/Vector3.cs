@@ -59,10 +59,5 @@ namespace UnityEngine
         {
             return !(a == b);
         }
-
-        public override string ToString()
-        {
-            return string.Format(System.Globalization.CultureInfo.InvariantCulture, "({0:0.##}, {1:0.##}, {2:0.##})", x, y, z);
-        }
     }
 }
