@@ -37,12 +37,6 @@ namespace UnityEngine
             return _values.ContainsKey(key);
         }
 
-        public static void DeleteAll()
-        {
-            _values.Clear();
-            Save();
-        }
-
         /// <summary>
         /// The host's own addition: reads the values saved in the file and saves every change there.
         /// </summary>

@@ -9,13 +9,10 @@ namespace PicoGames.VLS2D
         public int ShadowLayer;
 
         /// <summary>
-        /// The real light rebuilds its mesh here; this one only counts the rebuilds.
+        /// The real light rebuilds its mesh here; with no renderer there is nothing to rebuild.
         /// </summary>
-        public int UpdateCount { get; private set; }
-
         public void UpdateLight()
         {
-            UpdateCount++;
         }
     }
 }
