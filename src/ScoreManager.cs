@@ -20,7 +20,7 @@ public class ScoreManager : DataManager<ScoreManager> {
 	public void AddScore(int score)
 	{
         int currentScore = (int) GetData<double>(LastScore);
-        currentScore += score;
+        currentScore += score * GameConstants.ScoreMultipliers[GetScoreMultiplier()];
         EventManager.Invoke(GameEvent.ScoreUpdated, currentScore);
         SetDataNonSerialized(LastScore, currentScore);
 	}

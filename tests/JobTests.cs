@@ -289,11 +289,18 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void BoughtTierStopsTheBanner()
+    public void BoughtTierMultipliesTheScoreAndStopsTheBanner()
     {
         Launch();
         Purchase("x2_scores");
-        Run("play", "wait 2.5", "hit", "wait 1", "retry");
+        Run("play", "wait 2.5");
+        for (int frame = 0; frame < 60 * 10 && Score == 0; frame++)
+        {
+            Engine.Frame(1f / 60);
+        }
+        Assert.Equal(2, Score);
+        Assert.Equal("2", Label("Score").text);
+        Run("hit", "wait 1", "retry");
         Assert.DoesNotContain("pictureZone", Output);
         Assert.Contains("scoreMultiplier=1", Output);
     }
