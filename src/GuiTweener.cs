@@ -239,9 +239,11 @@ public class GuiTweener : MonoBehaviour
 	{
 		if(animationFinishedDelegate != null)
 		{
-			animationFinishedDelegate(animationDirection);
-			// Cleared so a later skip or frame cannot report the same finish twice.
+			// Cleared before the call so a later skip or frame cannot report the same finish twice,
+			// and a show started from the callback keeps its own delegate.
+			AnimationFinishedDelegate finished = animationFinishedDelegate;
 			animationFinishedDelegate = null;
+			finished(animationDirection);
 		}
 	}
     

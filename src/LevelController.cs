@@ -93,6 +93,11 @@ public class LevelController : MonoBehaviour
         _isInited = false;
     }
 
+    protected void OnDestroy()
+    {
+        EventManager.Unsubscribe(QualityEvent.LowQualityEnter, UpdateLightQuality);
+    }
+
     protected void LateUpdate()
     {
         if (!_isInited) Init();

@@ -310,6 +310,10 @@ public class Main : MonoBehaviour
         // rewarded video ready.
         _continueLabel.SetActive(_dieCount == 0 && !isAuto && Advertisement.isReady("rewardedVideoZone"));
         StartCoroutine(MakeScreenshot((Texture2D tex) => {
+            if (_lastScreenshot != null)
+            {
+                Destroy(_lastScreenshot);
+            }
             _lastScreenshot = tex;
             GuiManager.instance.HideGui(_gameMenu, _gameOverMenu);
             PlayerDied();

@@ -57,7 +57,7 @@ public class ObjectPool : Singleton<ObjectPool> {
 
                 Transform childTr;
                 for (int i = 0; i < initialPoolSize; i++) {
-                    childTr = InstantiateObject(tr, parent);
+                    childTr = InstantiateObject(tr, parent, Vector3.zero, Quaternion.identity);
                     componentStack.Push(childTr.GetComponent<T>());
                     gameObjectStack.Push(childTr.gameObject);
                     transformStack.Push(childTr);
@@ -70,6 +70,10 @@ public class ObjectPool : Singleton<ObjectPool> {
 
 	public static T Spawn<T>(T component, Transform parent=null, Vector3 position=new Vector3(), Quaternion rotation= new Quaternion()) where T : Component {
         int instanceID = component.GetInstanceID();
+        // The default argument is the all-zero quaternion, which is no rotation at all.
+        if (rotation.Equals(new Quaternion())) {
+            rotation = Quaternion.identity;
+        }
 
         T obj = null;
         Object comp = null;

@@ -69,6 +69,7 @@ public class JobTests : GameTest
             {
                 seen[piece.GetInstanceID()] = piece.gameObject.CompareTag("Flip");
                 Assert.True(piece.transform.localPosition.y > -16f);
+                Assert.NotEqual(new Quaternion(), piece.transform.localRotation);
             }
         }
         Assert.True(Score > 5);
@@ -124,6 +125,12 @@ public class JobTests : GameTest
         Assert.False(Shown(GameMenu));
         Assert.True(Shown(GameOverMenu));
         Assert.True(Scene.Buttons["continue"].activeInHierarchy);
+
+        Texture2D first = Field<Texture2D>(Scene.Main, "_lastScreenshot");
+        Run("continue", "wait 2.5", "hit");
+        Engine.Frame(1f / 60);
+        Assert.True(first == null);
+        Assert.NotNull(Field<Texture2D>(Scene.Main, "_lastScreenshot"));
     }
 
     [Fact]
@@ -345,10 +352,14 @@ public class JobTests : GameTest
         StartRun();
         Run("fps 10", "wait 2");
         Assert.False(QualityController.IsLowQualityMode);
+        LevelController gone = Pieces.OrderBy(piece => piece.transform.localPosition.y).First();
+        VLSLight[] goneLights = gone.GetComponentsInChildren<VLSLight>();
+        Object.Destroy(gone.gameObject);
         Run("wait 2");
         Assert.True(QualityController.IsLowQualityMode);
         Assert.Equal(1, PlayerPrefs.GetInt("QualityControllerSerializeKey"));
         Assert.All(Pieces.SelectMany(piece => piece.GetComponentsInChildren<VLSLight>()), light => Assert.Equal(0, light.ShadowLayer));
+        Assert.All(goneLights, light => Assert.NotEqual(0, light.ShadowLayer));
         Run("hit", "wait 1", "retry");
         Assert.Matches("averageFps=(9|10|11)[.0-9]*, isLowQuality=True", Output);
     }

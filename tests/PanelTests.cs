@@ -74,6 +74,18 @@ public class PanelTests : GameTest
         Assert.Equal(1f, behindPanel.alpha);
         Assert.True(ButtonOn(behind));
         Assert.False(ButtonOn(above));
+
+        // A show started from a finish callback still reports its own finish.
+        GuiTweener tweener = new GameObject("Tweener").AddComponent<PlainGuiTweener>();
+        GuiTweenContainer chained = new GuiTweenContainer(Panel("Chained"), tweener);
+        var finished = new System.Collections.Generic.List<bool>();
+        tweener.ShowGui(chained, 300, true, 0.1f, direction =>
+        {
+            finished.Add(direction);
+            tweener.ShowGui(chained, 300, false, 0.1f, finished.Add);
+        });
+        Frames(0.5f);
+        Assert.Equal(new[] { true, false }, finished);
     }
 
     [Fact]

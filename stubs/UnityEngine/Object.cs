@@ -59,9 +59,17 @@ namespace UnityEngine
             return map[original];
         }
 
+        /// <summary>
+        /// A GameObject goes at the end of the frame or after the delay; anything else, such as a texture, goes at once.
+        /// </summary>
         public static void Destroy(Object obj, float delay = 0)
         {
-            Engine.QueueDestroy((GameObject)obj, delay);
+            if (obj is GameObject gameObject)
+            {
+                Engine.QueueDestroy(gameObject, delay);
+                return;
+            }
+            obj._destroyed = true;
         }
 
         public static void DontDestroyOnLoad(Object obj)

@@ -45,15 +45,12 @@ namespace UnityEngine
             set { localPosition = _parent == null ? value : Quaternion.Inverse(_parent.rotation) * (value - _parent.position); }
         }
 
-        /// <summary>
-        /// The default (0,0,0,0) quaternion is taken as no rotation.
-        /// </summary>
         public Quaternion localRotation
         {
             get { return _localRotation; }
             set
             {
-                _localRotation = value.x == 0 && value.y == 0 && value.z == 0 && value.w == 0 ? Quaternion.identity : value;
+                _localRotation = value;
                 hasChanged = true;
             }
         }
