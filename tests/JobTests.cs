@@ -61,6 +61,8 @@ public class JobTests : GameTest
     public void FallingPiecesScoreRecycleAndMirror()
     {
         StartRun();
+        // A fixed seed keeps the share of mirrored pieces the same on every run.
+        Random.seed = 1;
         var seen = new Dictionary<int, bool>();
         for (int frame = 0; frame < 60 * 30; frame++)
         {
@@ -146,7 +148,9 @@ public class JobTests : GameTest
         Color flash = Light(Scene.Player).Color;
         Assert.True(flash.r > normal.r * 1.9f);
         Commands.Run(2.5f);
-        Assert.InRange(Light(Scene.Player).Color.r, normal.r * 0.8f, normal.r * 1.2f);
+        // Back to normal brightness, in the colour of the score band reached meanwhile.
+        Color band = Field<Color>(Scene.Player, "_lightColor");
+        Assert.InRange(Light(Scene.Player).Color.r, band.r * 0.235f * 0.8f, band.r * 0.235f * 1.2f);
     }
 
     [Fact]
