@@ -50,15 +50,15 @@ public class GuiTweenContainer
 	}
 	
 	//Methods
-	public void Prepare(System.Action p)
+	public void Prepare(System.Action callback)
 	{
 		if(panelCtl != null)
 		{
-			panelCtl.Prepare(p);
+			panelCtl.Prepare(callback);
 		}
-		else if(p != null)
+		else if(callback != null)
 		{
-			TimeManager.instance.DelayedCall(p);
+			TimeManager.instance.DelayedCall(callback);
 		}
 	}
 	

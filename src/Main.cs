@@ -180,9 +180,9 @@ public class Main : MonoBehaviour
 
         if (Advertisement.isReady("rewardedVideoZone"))
         {
-            var ao = new ShowOptions();
-            ao.pause = false;
-            ao.resultCallback = showResult => 
+            var options = new ShowOptions();
+            options.pause = false;
+            options.resultCallback = showResult => 
             {
                 if (showResult == ShowResult.Finished)
                 {
@@ -200,7 +200,7 @@ public class Main : MonoBehaviour
                     Retry();
                 }
             };
-            Advertisement.Show("rewardedVideoZone", ao);
+            Advertisement.Show("rewardedVideoZone", options);
         }
     }
 

@@ -114,8 +114,8 @@ public class PlayerAnimation : MonoBehaviour
 
     private Color GetLightColor(float factor)
     {
-        float g = _colorConstant * factor;
-        return new Color(_lightColor.r * g, _lightColor.g * g, _lightColor.b * g, 1f);
+        float brightness = _colorConstant * factor;
+        return new Color(_lightColor.r * brightness, _lightColor.g * brightness, _lightColor.b * brightness, 1f);
     }
 
     private void UpdateLight()

@@ -34,13 +34,13 @@ public class PowerUpAnimation : MonoBehaviour
         _collider.enabled = false;
         _particles.startColor = Color.clear;
 
-        float v = 1f;
+        float magnitude = 1f;
         ParticleSystem.Particle[] particles = new ParticleSystem.Particle[_particles.particleCount];
         _particles.GetParticles(particles);
         
         for(int i = 0; i < particles.Length; i++)
         {
-            particles[i].velocity = new Vector3((Random.value - 0.5f) * v, (Random.value - 0.5f) * v, 0);
+            particles[i].velocity = new Vector3((Random.value - 0.5f) * magnitude, (Random.value - 0.5f) * magnitude, 0);
         }
         _particles.SetParticles(particles, particles.Length);
 

@@ -7,9 +7,9 @@ public class PreparedPanel : MonoBehaviour
 {
 	private System.Action prepareCallback;
 	protected bool IsActive = false;
-	public void Prepare(System.Action p)
+	public void Prepare(System.Action callback)
 	{
-		prepareCallback = p;
+		prepareCallback = callback;
 		StartPreparing();
 	}
 

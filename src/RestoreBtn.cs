@@ -49,9 +49,9 @@ public class RestoreBtn : MonoBehaviour
     /// <summary>
     /// A failed restore leaves "restoring..." on the label.
     /// </summary>
-    private void RestoreTransactionsFinished(bool r)
+    private void RestoreTransactionsFinished(bool success)
     {
-        if (r)
+        if (success)
         {
             _label.text = "restored";
         }

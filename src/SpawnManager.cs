@@ -58,16 +58,16 @@ public class SpawnManager : MonoBehaviour
     {
         // Every prefab gets a pool before the first spawn, and _maxLevel ends as the highest
         // SpawnDifficulty, never below 1.
-        foreach (ObstacleLevel kvp in _levels)
+        foreach (ObstacleLevel obstacleLevel in _levels)
         {
-            foreach (Transform obstacleComponent in kvp.LevelReferences)
+            foreach (Transform obstacleComponent in obstacleLevel.LevelReferences)
             {
                 obstacleComponent.CreatePool();
             }
 
-            if (kvp.SpawnDifficulty > _maxLevel)
+            if (obstacleLevel.SpawnDifficulty > _maxLevel)
             {
-                _maxLevel = kvp.SpawnDifficulty;
+                _maxLevel = obstacleLevel.SpawnDifficulty;
             }
         }
     }
@@ -123,22 +123,22 @@ public class SpawnManager : MonoBehaviour
         // A level with no exact match falls back to the first entry with negative SpawnDifficulty;
         // if none exists the list stays null and SpawnBlock will throw.
         _currentObstacles = null;
-        foreach (ObstacleLevel kvp in _levels)
+        foreach (ObstacleLevel obstacleLevel in _levels)
         {
-            if (kvp.SpawnDifficulty == _currentLevel)
+            if (obstacleLevel.SpawnDifficulty == _currentLevel)
             {
-                _currentObstacles = kvp.LevelReferences;
+                _currentObstacles = obstacleLevel.LevelReferences;
                 break;
             }
         }
 
         if (_currentObstacles == null)
         {
-            foreach (ObstacleLevel kvp in _levels)
+            foreach (ObstacleLevel obstacleLevel in _levels)
             {
-                if (kvp.SpawnDifficulty < 0)
+                if (obstacleLevel.SpawnDifficulty < 0)
                 {
-                    _currentObstacles = kvp.LevelReferences;
+                    _currentObstacles = obstacleLevel.LevelReferences;
                     break;
                 }
             }
@@ -173,10 +173,10 @@ public class SpawnManager : MonoBehaviour
             levelGo.tag = "Flip";
         }
 
-        var lvlc = levelGo.GetComponent<LevelController>();
+        var levelController = levelGo.GetComponent<LevelController>();
         // The next spawn fires once this piece falls below 15 - 10 = 5, and it is destroyed below
         // -15.
-        lvlc.Setup(-5, _levelPos.x - _spawnInterval, _levelPos.y, !_isSpawnAny);
+        levelController.Setup(-5, _levelPos.x - _spawnInterval, _levelPos.y, !_isSpawnAny);
 
         // Speed falls from 30 toward 10 as score nears _maxLevel*_scoreBorder; past that Lerp
         // clamps at 10.
