@@ -46,7 +46,7 @@ public class AdsFreeBtn : MonoBehaviour
             gameObject.SetActive(false);
             return;
         }
-        _lbl.text = _lblText[ScoreManager.instance.GetScoreMultiplier()];
+        _lbl.text = _lblText[scoreMultiplier];
     }
 
     /// <summary>

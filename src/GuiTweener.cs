@@ -146,21 +146,21 @@ public class GuiTweener : MonoBehaviour
 
 		// Flags are built once in Awake from the show parameters, so a property that is static
 		// when showing is never tweened on hide either.
-		needTweenAlpha = !(startAlpha == endAlpha);
+		needTweenAlpha = startAlpha != endAlpha;
 		if(needTweenAlpha)
 		{
 			showAnimationStepEvent += delegate(float factor) { SetAlpha(AlphaShowLogic(factor)); };
 			hideAnimationStepEvent += delegate(float factor) { SetAlpha(AlphaHideLogic(factor)); };
 		}
 		
-		needTweenScale = !(startScale == endScale);
+		needTweenScale = startScale != endScale;
 		if(needTweenScale)
 		{
 			showAnimationStepEvent += delegate(float factor) { SetScale(ScaleShowLogic(factor)); };
 			hideAnimationStepEvent += delegate(float factor) { SetScale(ScaleHideLogic(factor)); };
 		}
 		
-		needTweenAngle = !(startAngle == endAngle);
+		needTweenAngle = startAngle != endAngle;
 		if(needTweenAngle)
 		{
 			showAnimationStepEvent += delegate(float factor) { SetAngle(AngleShowLogic(factor)); };

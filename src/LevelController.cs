@@ -125,7 +125,7 @@ public class LevelController : MonoBehaviour
     private void Init()
     {
         _isInited = true;
-        this.SetLayer(9);
+        SetLayer(9);
         UpdateLightQuality();
     }
 

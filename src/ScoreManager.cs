@@ -49,8 +49,7 @@ public class ScoreManager : DataManager<ScoreManager> {
 
     public int GetScoreMultiplier()
     {
-        int scoreMultiplier = (int) GetData<double>(ScoreMultiplier);
-        return scoreMultiplier;
+        return (int) GetData<double>(ScoreMultiplier);
     }
 
     /// <summary>
